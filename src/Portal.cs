@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Portal : MonoBehaviour
+{
+    [SerializeField] private string targetScene;
+
+    public void Teleport()
+    {
+        SceneManager.LoadScene(targetScene);
+    }
+}
