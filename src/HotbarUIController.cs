@@ -72,14 +72,14 @@ public class HotbarUIController : MonoBehaviour
         }
         UpdateSelectedUI();
 
-        // Masks saved in GameState are unlocked again in each scene. Local flags start false, so
-        // each saved mask meets the tutorial condition here.
+        // Masks saved in GameState are unlocked again in each scene, with no tutorial: it belongs
+        // to their first unlock.
         if (GameState.I != null)
         {
             for (int i = 0; i < 4; i++)
             {
                 if (GameState.I.maskUnlocked[i])
-                    UnlockMask(i, showTutorial: true);
+                    UnlockMask(i, showTutorial: false);
             }
         }
     }
@@ -89,10 +89,12 @@ public class HotbarUIController : MonoBehaviour
     {
         if (index < 0 || index >= unlocked.Length) return;
 
-        // wasUnlocked lets a repeat unlock, such as a second pickup, skip the tutorial. Only the
-        // local flag is set; GameState is not written here.
+        // wasUnlocked lets a repeat unlock, such as a second pickup, skip the tutorial. GameState
+        // saves the mask for the next stages.
         bool wasUnlocked = unlocked[index];
         unlocked[index] = true;
+        if (GameState.I != null)
+            GameState.I.UnlockMask(index);
 
         if (slotIcons != null && index < slotIcons.Length && slotIcons[index] != null)
             slotIcons[index].enabled = true;

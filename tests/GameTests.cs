@@ -112,4 +112,17 @@ public class GameTests
         Play("Hotbar4");
         Assert.Same(item, handed.Value.item);
     }
+
+    [Fact]
+    public void MasksPickedUpCarryToTheNextStageWithNoTutorial()
+    {
+        Stages.Start("Stage1");
+        Play("move 3 0.5", "Interact", "close", "move 9 0.5", "Interact", "", "Hotbar1");
+        Assert.Equal("Stage2", Stages.Stage);
+        Assert.True(Stages.Icons[0].enabled);
+        Assert.False(Stages.Panel.activeSelf);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(0, Stages.Hotbar.SelectedIndex);
+        Assert.Equal(0, Stages.Player.currentMask);
+    }
 }
