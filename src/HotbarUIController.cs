@@ -50,7 +50,7 @@ public class HotbarUIController : MonoBehaviour
     /// <summary>
     /// An out-of-range index returns false rather than throwing.
     /// </summary>
-    public bool IsUnlocked(int index) => index >= 0 && index < 4 && unlocked[index];
+    public bool IsUnlocked(int index) => index >= 0 && index < unlocked.Length && unlocked[index];
 
 
     void Start()
@@ -76,7 +76,7 @@ public class HotbarUIController : MonoBehaviour
         // to their first unlock.
         if (GameState.I != null)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < unlocked.Length; i++)
             {
                 if (GameState.I.maskUnlocked[i])
                     UnlockMask(i, showTutorial: false);
